@@ -85,7 +85,7 @@ public class Role : MonoBehaviour
     {
         drunken = true;
         roleAnimation.AnimationState.SetAnimation(0,"xuanyun",true);
-        drunkenAction();
+        drunkenAction?.Invoke();
         transform.localScale = Vector3.one * 1.5f;
     }
 

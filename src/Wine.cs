@@ -28,7 +28,7 @@ public class Wine : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointerUp
     public void Init(int num)
     {
         this.num = num;
-        text = GetComponentInChildren<Text>();
+        text = GetComponentInChildren<Text>(true);
         text.text = num.ToString();
         text.raycastTarget = false;
         wineImage = GetComponent<Image>();

@@ -2,6 +2,7 @@
 // coroutine waits, Debug, Application, SystemInfo, Resources, RectTransformUtility, and the plain
 // components (Sprite, Camera, CanvasGroup, Collider2D, BoxCollider2D). Plain: called members only.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -34,7 +35,7 @@ namespace UnityEngine
 
         public override bool Equals(object other) { return other is Vector2 v && this == v; }
         public override int GetHashCode() { return HashCode.Combine(x, y); }
-        public override string ToString() { return "(" + x.ToString("0.#") + ", " + y.ToString("0.#") + ")"; }
+        public override string ToString() { return "(" + x.ToString("0.#", CultureInfo.InvariantCulture) + ", " + y.ToString("0.#", CultureInfo.InvariantCulture) + ")"; }
     }
 
     public struct Vector3

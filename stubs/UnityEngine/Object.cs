@@ -256,6 +256,16 @@ namespace UnityEngine
             set { localPosition = parent == null ? value : value - parent.position; }
         }
 
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
         /// <summary>
         /// A direct child by name, inactive ones too.
         /// </summary>

@@ -128,6 +128,11 @@ public class OhayooSdkUtils : MonoBehaviour
 
     private void Init()
     {
+        if (IsInitialized)
+        {
+            return;
+        }
+        IsInitialized = true;
         Debug.Log("CurrentSdkVersion : 2.2.4.0");
         // If the SDK fails to start, InitFail quits the application. InitSuccess routes through
         // the static Instance, so this object must still exist when the SDK responds.
@@ -218,8 +223,7 @@ public class OhayooSdkUtils : MonoBehaviour
             Debug.Log("收到H5消息" + message);
         });
         // The modules are registered here, after LGSDKCore.Init is called, and get OnInit only
-        // once OnSdkInitFinish runs. Calling Init a second time through Initialize() would add the
-        // same keys again, and Dictionary.Add throws on duplicate keys.
+        // once OnSdkInitFinish runs. IsInitialized makes any later Init return before this point.
         modules.Add(SDKModule.RewardVideo, new RewardVideoAdManager("RewardVideo"));
         modules.Add(SDKModule.FullScreenAd, new FullScreenAdManager("FullScreenAd"));
     }

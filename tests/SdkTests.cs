@@ -21,6 +21,10 @@ public class SdkTests : SceneTest
             Assert.Equal(new[] { true }, heard);
             Assert.True(OhayooSdkUtils.IsSdkInitFinished);
             Assert.Equal(0, Application.quitCalls);
+            OhayooSdkUtils.Initialize();
+            Host.Wait(0.1f);
+            Assert.Single(heard);
+            Assert.True(OhayooSdkUtils.Instance.IsInitialized);
 
             EngineLoop.Clear();
             SdkStandIn.FailMessage = "offline";

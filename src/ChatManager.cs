@@ -56,6 +56,7 @@ public class ChatManager : MonoBehaviour
 
     IEnumerator GoalImageShowMove(int time)
     {
+        var curTime = time;
         while (time > 0)
         {
             time--;
@@ -68,9 +69,9 @@ public class ChatManager : MonoBehaviour
         {
             maskImage.gameObject.SetActive(false);
         }
-        while (time > 0)
+        while (curTime > 0)
         {
-            time--;
+            curTime--;
             goalImage.transform.localPosition = Vector3.Lerp(goalImage.transform.localPosition, endPos, 0.1f);
             yield return new WaitForEndOfFrame();
         }

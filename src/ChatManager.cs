@@ -115,11 +115,11 @@ public class ChatManager : MonoBehaviour
         // as right.
         if (str.Equals(rightAnswers[currentIndex]))
         {
-            // After the last line is answered correctly, the win result is sent. The index then
-            // wraps to 0 and play continues below.
+            // After the last line is answered correctly, the win result is sent and play stops.
             if (currentIndex == girlWords.Count - 1)
             {
                 result.SendResult(true, true);
+                yield break;
             }
         }
         else

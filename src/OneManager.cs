@@ -264,7 +264,7 @@ public class OneManager : MonoBehaviour
     /// </summary>
     public int[] DifferentRandom(int min, int max, int count)
     {
-        if (max - min < count|| max < min)
+        if (max - min + 1 < count|| max < min)
         {
             return null;
         }
@@ -277,7 +277,7 @@ public class OneManager : MonoBehaviour
         }
         for(int i=0; i < count; i++)
         {
-            int randomNum = UnityEngine.Random.Range(i, max - min);
+            int randomNum = UnityEngine.Random.Range(i, max - min + 1);
             int temp = resultArray[randomNum];
             resultArray[randomNum] = resultArray[i];
             resultArray[i] = temp;

@@ -163,7 +163,7 @@ public class TwoManager : MonoBehaviour
     /// </summary>
     public int[] DifferentRandom(int min, int max, int count)
     {
-        if (max - min < count || max < min)
+        if (max - min + 1 < count || max < min)
         {
             return null;
         }
@@ -179,7 +179,7 @@ public class TwoManager : MonoBehaviour
         int index;
         for (int c = 0; c < count; c++)
         {
-            index = Random.Range(c, max - min);
+            index = Random.Range(c, max - min + 1);
             temp = res[index];
             res[index] = res[c];
             res[c] = temp;

@@ -83,6 +83,11 @@ public class RoundTests : SceneTest
     {
         EnterRound(GameController.GameState.ChatUp);
         var dialogue = Resources.Load<Dialogue>("dialogue");
+        Reply(dialogue.wrongAnswers[0]);
+        Assert.Contains("title \"搭讪失败\"", Screen);
+
+        Host.Click("Button");
+        Host.Wait(3);
         for (int i = 0; i < dialogue.girlWords.Count; i++)
         {
             Assert.Contains(dialogue.girlWords[i], Screen);
@@ -90,10 +95,6 @@ public class RoundTests : SceneTest
             Reply(dialogue.rightAnswers[i]);
         }
         Assert.Contains("title \"搭讪成功\"", Screen);
-
-        EnterRound(GameController.GameState.ChatUp);
-        Reply(dialogue.wrongAnswers[0]);
-        Assert.Contains("title \"搭讪失败\"", Screen);
     }
 
     [Fact]

@@ -19,7 +19,8 @@ public class ChoosePanel : MonoBehaviour
     {
         // startPos is taken on first Init. Clicks return the panel there so the next Resume slides
         // in again.
-        startPos = transform.localPosition;
+        if (butonAction == null)
+            startPos = transform.localPosition;
         Resume(up, down);
         butonAction = action;
     }

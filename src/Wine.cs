@@ -106,6 +106,8 @@ public class Wine : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointerUp
         wineImage.gameObject.SetActive(true);
         this.num = num;
         text.text = num.ToString();
+        // Init picks the sprite for the new value.
+        Init(num);
     }
 
     /// <summary>

@@ -49,6 +49,7 @@ public class Wine : MonoBehaviour, IDragHandler, IPointerDownHandler, IPointerUp
         firstPos = transform.localPosition;
         touch = false;
         beSendOut = false;
+        mouseUp = false;
 
         rt = GetComponent<RectTransform>();
     }

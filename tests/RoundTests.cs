@@ -165,5 +165,18 @@ public class RoundTests : SceneTest
             Assert.Equal("xuanyun", role.roleAnimation.AnimationState.current);
             Assert.NotSame(drink, CurrentWine);
         }
+
+        // A refill is poured only once let go, not while the finger passes over a role.
+        Assert.True(Host.Drag(CurrentWine.name, Roles("girls")[1].name));
+        Host.Wait(0.1f);
+        var refill = CurrentWine;
+        var passed = Roles("girls")[2];
+        var before = passed.num;
+        finger = new PointerEventData { position = refill.transform.position };
+        refill.OnPointerDown(finger);
+        finger.position = passed.transform.position;
+        refill.OnDrag(finger);
+        Host.Wait(0.1f);
+        Assert.Equal(before, passed.num);
     }
 }

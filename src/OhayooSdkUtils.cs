@@ -26,8 +26,7 @@ public class OhayooSdkUtils : MonoBehaviour
         if (!ShowLog)
             return;
 
-        var formatCopy = format;
-        Debug.LogFormat(string.Format("<color={0}>{1}</color>", "#FF33FF", formatCopy), args);
+        Debug.LogFormat(string.Format("<color={0}>{1}</color>", "#FF33FF", format), args);
     }
     #endregion
     #region 初始化
@@ -454,9 +453,9 @@ public class OhayooSdkUtils : MonoBehaviour
     /// <returns></returns>
     private static T GetModule<T>(SDKModule type)
     {
-        // The cast through object allows any T. If the registered module is not a T, this throws
-        // InvalidCastException; a missing module gives null.
-        return (T)(object)GetModule(type);
+        // If the registered module is not a T, this throws InvalidCastException; a missing module
+        // gives null.
+        return (T)GetModule(type);
     }
 
     /// <summary>

@@ -19,7 +19,7 @@ public class OhayooSDK : MonoBehaviour
         OhayooSdkUtils.OnSdkAntiAddiction += OnSdkAntiAddiction;
     }
 
-    private void OnSdkAntiAddiction(int i, bool b, string s)
+    private void OnSdkAntiAddiction(int antiType, bool autoPopup, string tip)
     {
         _needQuit = true;
         Application.Quit();

@@ -120,7 +120,7 @@ public class OhayooSdkUtils : MonoBehaviour
         }
     }
 
-    static void InitFail(int ivalue, string svalue)
+    static void InitFail(int code, string msg)
     {
         Application.Quit();
     }

@@ -83,21 +83,21 @@ public class TwoManager : MonoBehaviour
     public void RoleInit()
     {
 
-        Role[] _boys = GameObject.Find("boys").GetComponentsInChildren<Role>();
+        Role[] boyList = GameObject.Find("boys").GetComponentsInChildren<Role>();
         // Each boy gets a distinct value drawn from the 2..8 pool. If there are more boys than the
         // range allows, this returns null.
-        int[] index = DifferentRandom(2, 8, _boys.Length);
+        int[] nums = DifferentRandom(2, 8, boyList.Length);
         boys.Clear();
 
-        for (int i = 0; i < _boys.Length; i++)
+        for (int i = 0; i < boyList.Length; i++)
         {
-            _boys[i].Init(index[i], ShowNextWine);
-            boys.Add(_boys[i]);
-            _boys[i].drunkenAction = GetRoleDrunken;
-            _boys[i].drunken = false;
+            boyList[i].Init(nums[i], ShowNextWine);
+            boys.Add(boyList[i]);
+            boyList[i].drunkenAction = GetRoleDrunken;
+            boyList[i].drunken = false;
             // Boys are stacked 420 units apart from startY, so the third boy sits at y = 620 - 840
             // = -220.
-            _boys[i].transform.localPosition = new Vector3(-350, startY - i * 420, 0);
+            boyList[i].transform.localPosition = new Vector3(-350, startY - i * 420, 0);
         }
 
         girl = GameObject.Find("girl").GetComponent<Role>();
@@ -116,27 +116,27 @@ public class TwoManager : MonoBehaviour
     public void WineInit()
     {
         curWineIndex = 0;
-        Wine[] _wines = GameObject.Find("wines").GetComponentsInChildren<Wine>(true);
+        Wine[] wineList = GameObject.Find("wines").GetComponentsInChildren<Wine>(true);
         // Home positions are captured once and kept across replays. A slot still at zero is filled
         // from the current layout.
         if (winsPos == null)
         {
-            winsPos = new Vector3[_wines.Length];
+            winsPos = new Vector3[wineList.Length];
         }
 
 
         wines.Clear();
-        for (int i = 0; i < _wines.Length; i++)
+        for (int i = 0; i < wineList.Length; i++)
         {
             // Drink values come from Setting.Instance.wines in order, wrapping through NextIndex.
             // curWineIndex keeps running past the end of this loop, so later refills continue the
             // sequence.
-            _wines[i].Init(Setting.Instance.wines[curWineIndex]);
+            wineList[i].Init(Setting.Instance.wines[curWineIndex]);
             NextIndex();
-            wines.Add(_wines[i]);
+            wines.Add(wineList[i]);
             if (winsPos[i] == Vector3.zero)
             {
-                winsPos[i] = _wines[i].transform.localPosition;
+                winsPos[i] = wineList[i].transform.localPosition;
             }
             wines[i].gameObject.SetActive(false);
         }

@@ -88,7 +88,7 @@ public class ChatManager : MonoBehaviour
         while (time > 0)
         {
             time--;
-            yield return new WaitForEndOfFrame(); ;
+            yield return new WaitForEndOfFrame();
         }
         chatTextManager.Init(girlWords[currentIndex]);
         // A coin flip decides which button shows the right answer.

@@ -243,9 +243,9 @@ public class TwoManager : MonoBehaviour
         while (time > 0)
         {
             time--;
-            yield return new WaitForEndOfFrame(); ;
+            yield return new WaitForEndOfFrame();
         }
-        loveImage.transform.localPosition = (girlPos - new Vector2(150, 0));
+        loveImage.transform.localPosition = girlPos - new Vector2(150, 0);
         loveImage.enabled = true;
         boys[starBoyIndex].roleAnimation.AnimationState.SetAnimation(0, "idle2", true);
         girl.roleAnimation.AnimationState.SetAnimation(0, "idle2", true);

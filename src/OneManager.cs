@@ -25,7 +25,7 @@ public class OneManager : MonoBehaviour
     public static bool nextWine;
 
     private int curWine;
-    private Vector3[] winsPos;
+    private Vector3[] winesPos;
 
     private Image loveImage;
     private Image maskImage;
@@ -142,9 +142,9 @@ public class OneManager : MonoBehaviour
 
         // Start positions are captured once, on the first run. Retries reuse them even though
         // wines have been moved since.
-        if (winsPos == null)
+        if (winesPos == null)
         {
-            winsPos = new Vector3[wineList.Length];
+            winesPos = new Vector3[wineList.Length];
         }
 
         wines.Clear();
@@ -153,9 +153,9 @@ public class OneManager : MonoBehaviour
             wineList[i].Init(Setting.Instance.wines[curWineIndex]);
             NextIndex();
             wines.Add(wineList[i]);
-            if (winsPos[i] == Vector3.zero)
+            if (winesPos[i] == Vector3.zero)
             {
-                winsPos[i] = wineList[i].transform.localPosition;
+                winesPos[i] = wineList[i].transform.localPosition;
             }
 
             wines[i].gameObject.SetActive(false);
@@ -183,10 +183,10 @@ public class OneManager : MonoBehaviour
     public void ShowNextWine()
     {
         // The spent wine is parked at the last recorded slot, and the next one comes in at slot 0.
-        wines[curWine].transform.localPosition = winsPos[wines.Count - 1];
+        wines[curWine].transform.localPosition = winesPos[wines.Count - 1];
         curWine++;
         if (curWine > 1) curWine = 0;
-        wines[curWine].Resume(winsPos[0], Setting.Instance.wines[curWineIndex]);
+        wines[curWine].Resume(winesPos[0], Setting.Instance.wines[curWineIndex]);
         NextIndex();
         nextWine = false;
         TryMatch();

@@ -14,7 +14,7 @@ public class TwoManager : MonoBehaviour
     private Vector2 leftCenterPos = new Vector2(-100, 70);
     private Vector2 rightCenterPos = new Vector2(100, 70);
     private float startY = 620;
-    private Vector3[] winsPos;
+    private Vector3[] winesPos;
     private int starBoyIndex;
     private Role girl;
     private int drunkenNum;
@@ -119,9 +119,9 @@ public class TwoManager : MonoBehaviour
         Wine[] wineList = GameObject.Find("wines").GetComponentsInChildren<Wine>(true);
         // Home positions are captured once and kept across replays. A slot still at zero is filled
         // from the current layout.
-        if (winsPos == null)
+        if (winesPos == null)
         {
-            winsPos = new Vector3[wineList.Length];
+            winesPos = new Vector3[wineList.Length];
         }
 
 
@@ -134,9 +134,9 @@ public class TwoManager : MonoBehaviour
             wineList[i].Init(Setting.Instance.wines[curWineIndex]);
             NextIndex();
             wines.Add(wineList[i]);
-            if (winsPos[i] == Vector3.zero)
+            if (winesPos[i] == Vector3.zero)
             {
-                winsPos[i] = wineList[i].transform.localPosition;
+                winesPos[i] = wineList[i].transform.localPosition;
             }
             wines[i].gameObject.SetActive(false);
         }
@@ -194,13 +194,13 @@ public class TwoManager : MonoBehaviour
     /// </summary>
     public void ShowNextWine()
     {
-        wines[curWine].transform.localPosition = winsPos[wines.Count - 1];
+        wines[curWine].transform.localPosition = winesPos[wines.Count - 1];
         curWine++;
         if (curWine > 1)
         {
             curWine = 0;
         }
-        wines[curWine].Resume(winsPos[0], Setting.Instance.wines[curWineIndex]);
+        wines[curWine].Resume(winesPos[0], Setting.Instance.wines[curWineIndex]);
         NextIndex();
         TryMatch();
     }

@@ -8,7 +8,7 @@ public class ChoosePanel : MonoBehaviour
 {
     public Text upText;
     public Text downText;
-    private Action<string> butonAction;
+    private Action<string> buttonAction;
     /// <summary>
     /// This is the on-screen resting position the panel slides toward.
     /// </summary>
@@ -19,10 +19,10 @@ public class ChoosePanel : MonoBehaviour
     {
         // startPos is taken on first Init. Clicks return the panel there so the next Resume slides
         // in again.
-        if (butonAction == null)
+        if (buttonAction == null)
             startPos = transform.localPosition;
         Resume(up, down);
-        butonAction = action;
+        buttonAction = action;
     }
 
 
@@ -46,14 +46,14 @@ public class ChoosePanel : MonoBehaviour
     {
         // The panel is hidden before the callback runs, so a second tap can't submit twice.
         transform.gameObject.SetActive(false);
-        butonAction(upText.text);
+        buttonAction(upText.text);
         transform.localPosition = startPos;
     }
 
     public void DownButtonClick()
     {
         transform.gameObject.SetActive(false);
-        butonAction(downText.text);
+        buttonAction(downText.text);
         transform.localPosition = startPos;
     }
 

@@ -19,7 +19,7 @@ public class Role : MonoBehaviour
 
     public int type;
 
-    public bool stared { get; set; }
+    public bool starred { get; set; }
 
     private CanvasGroup canvasGroup;
 
@@ -75,7 +75,7 @@ public class Role : MonoBehaviour
     public void SetStar()
     {
         starImage.enabled = true;
-        stared = true;
+        starred = true;
         nameText.enabled = true;
     }
 

@@ -138,9 +138,9 @@ public class OhayooSdkUtils : MonoBehaviour
         LGSDKCore.Init(InitSuccess, InitFail);
         LGAbsRealName.GlobalAntiAddictionCallback = (LGAntiAddictionResult result) =>
         {
-            string tiptest = "TriggerAntiAddiction 是否关闭应用：" + result.AutoPopup.ToString() + "-- CanPlayTime : " +
+            string tip = "TriggerAntiAddiction 是否关闭应用：" + result.AutoPopup.ToString() + "-- CanPlayTime : " +
                              result.CanPlayTime;
-            Debug.Log(tiptest);
+            Debug.Log(tip);
             /* 判断用户是否已实名认证及是否成年 */
             RealNameCheck((ischeckSuc, obj1, obj2) =>
             {
@@ -158,26 +158,26 @@ public class OhayooSdkUtils : MonoBehaviour
                         // type 1, and CanPlayTime = 30 gives type 5 with "30分钟" in the tip.
                         if (result.CanPlayTime <= 0)
                         {
-                            tiptest =
+                            tip =
                                 "【防沉迷提示】您今日的累计游戏时长已将达到上限，根据相关规定和要求，您今日将无法进入游戏，请合理安排游戏时间";
-                            Debug.Log(tiptest);
+                            Debug.Log(tip);
                             // Both branches raise the same type-1 event. One covers an unverified
                             // device and the other a verified minor.
                             if (!(bool)obj1)
                             {
-                                OnSdkAntiAddiction?.Invoke(1, result.AutoPopup, tiptest);
+                                OnSdkAntiAddiction?.Invoke(1, result.AutoPopup, tip);
                             }
                             else if ((bool)obj1 && !(bool)obj2)
                             {
-                                OnSdkAntiAddiction?.Invoke(1, result.AutoPopup, tiptest);
+                                OnSdkAntiAddiction?.Invoke(1, result.AutoPopup, tip);
                             }
                         }
                         else
                         {
-                            tiptest = "【防沉迷提示】根据相关规定和要求，您的游戏时间还剩" + result.CanPlayTime + "分钟，" +
+                            tip = "【防沉迷提示】根据相关规定和要求，您的游戏时间还剩" + result.CanPlayTime + "分钟，" +
                                       "请合理安排游戏时间";
-                            Debug.Log(tiptest);
-                            OnSdkAntiAddiction?.Invoke(5, result.AutoPopup, tiptest);
+                            Debug.Log(tip);
+                            OnSdkAntiAddiction?.Invoke(5, result.AutoPopup, tip);
                         }
                     }
                 }
@@ -188,16 +188,16 @@ public class OhayooSdkUtils : MonoBehaviour
                     // CanPlayTime.
                     if (result.CanPlayTime <= 0)
                     {
-                        tiptest = "【防沉迷提示】您今日的累计游戏时长已将达到上限，根据相关规定和要求，您今日将无法进入游戏，请合理安排游戏时间";
-                        Debug.Log(tiptest);
-                        OnSdkAntiAddiction?.Invoke(1, result.AutoPopup, tiptest);
+                        tip = "【防沉迷提示】您今日的累计游戏时长已将达到上限，根据相关规定和要求，您今日将无法进入游戏，请合理安排游戏时间";
+                        Debug.Log(tip);
+                        OnSdkAntiAddiction?.Invoke(1, result.AutoPopup, tip);
                     }
                     else
                     {
-                        tiptest = "【防沉迷提示】根据相关规定和要求，您的游戏时间还剩" + result.CanPlayTime + "分钟，" +
+                        tip = "【防沉迷提示】根据相关规定和要求，您的游戏时间还剩" + result.CanPlayTime + "分钟，" +
                                   "请合理安排游戏时间";
-                        Debug.Log(tiptest);
-                        OnSdkAntiAddiction?.Invoke(5, result.AutoPopup, tiptest);
+                        Debug.Log(tip);
+                        OnSdkAntiAddiction?.Invoke(5, result.AutoPopup, tip);
                     }
                 }
             });
